@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// AddItem is called through SendMessage from pickMeUp with the item's prefab.
+/// </summary>
+public class Player : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+
+    void AddItem(GameObject item)
+    {
+        GameObject theCube  = Instantiate(item) as GameObject;
+        theCube.transform.parent = this.gameObject.transform;
+        theCube.transform.position = this.gameObject.transform.position;
+        // An all-zero quaternion is not a proper rotation.
+        theCube.transform.rotation = new Quaternion(0, 0, 0, 0);
+    }
+
+    void OnCollisionEnter(Collision c)
+    {
+        Debug.Log("Collision avec :" + c.gameObject.name);
+    }
+}
