@@ -34,7 +34,7 @@ public class CheckPointCreator : MonoBehaviour {
             }
         }
 
-        // CP is only set by CheckPointEnter, while the trigger callbacks set only the flag and cp.
+        // CP is the checkpoint that the player is in, set by CheckPointEnter.
         CP.ActiveCheckPoint();
     }
 
@@ -42,7 +42,7 @@ public class CheckPointCreator : MonoBehaviour {
     {
         if (c.gameObject.tag == "CheckPoint")
         {
-            triggerWithPlayer = true;
+            CheckPointEnter(c.GetComponent<CheckPoint>());
             cp = c;
         }
     }
@@ -51,13 +51,13 @@ public class CheckPointCreator : MonoBehaviour {
     {
         if (c.gameObject.tag == "CheckPoint")
         {
-            triggerWithPlayer = false;
+            CheckPointExit(c.GetComponent<CheckPoint>());
             cp = null;
         }
     }
 
     /// <summary>
-    /// Called by name from outside, passing the checkpoint that was entered.
+    /// Called by the trigger callbacks, passing the checkpoint that was entered.
     /// </summary>
     void CheckPointEnter(CheckPoint c)
     {

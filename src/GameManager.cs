@@ -19,6 +19,8 @@ public class GameManager : MonoBehaviour {
 
     List<CheckPoint> listCheckpoint = new List<CheckPoint>();
 
+    int shroomPoints;
+
 
 	// Use this for initialization
 	void Start () 
@@ -168,5 +170,14 @@ public class GameManager : MonoBehaviour {
         }
 
         _new.ActiveCheckPoint();
+    }
+
+    /// <summary>
+    /// Called through SendMessage from PickUpShroom with the shroom's points.
+    /// </summary>
+    void PickShroom(int points)
+    {
+        this.shroomPoints += points;
+        Debug.Log(this.shroomPoints);
     }
 }

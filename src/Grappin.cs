@@ -103,11 +103,11 @@ public class Grappin : MonoBehaviour {
 
 	void Attract(GameObject attractObject, Vector3 ImpactPoint)
 	{
-		// Any PlatformGrab hit becomes non-kinematic, even though only WhiteMushroom objects can
+		// Any PlatformGrab hit starts moving, even though only WhiteMushroom objects can
 		// be hooked.
 		if(attractObject.tag == "PlatformGrab")
         {
-            attractObject.GetComponent<Rigidbody>().isKinematic = false;
+            attractObject.GetComponent<PlatformGrab>().Movement();
         }
 
 		// Only a WhiteMushroom is hooked; other objects hit by the ray are ignored.

@@ -28,6 +28,7 @@ public class HomeManager : MonoBehaviour {
 	}
 	public void ClickOnQuitButton()
 	{ 
+		Application.Quit ();
 	}
 	public void ClickOnHelpButton()
 	{
