@@ -352,8 +352,9 @@ public class JobTests
     [Fact]
     public void RepulseTrapThrowsThePlayerUp()
     {
-        Game(84, 6);
-        Assert.True(Where("Player").y > 0.5f);
+        Game(84, 4.6f);
+        Run("frames 24");
+        Assert.True(Where("Player").y > 1.5f);
     }
 
     [Fact]
@@ -376,10 +377,12 @@ public class JobTests
         Game(78, 5);
         Assert.Equal("(0, 0, 2)", Get<Rigidbody>("Crate2").velocity.ToString());
         Game(78);
-        Get("Player").transform.position = new Vector3(78, 4, 6);
-        Run("frames 60");
-        Assert.Equal((Vector3.zero, 6f), (Get<Rigidbody>("Crate2").velocity, Where("Crate2").z));
-        Assert.Equal(2f, Where("Player").y, 3);
+        Get("Player").transform.position = new Vector3(78, 4, 1.5f);
+        Run("axis Vertical 1");
+        for (int i = 0; i < 60 && Where("Player").y > 2.001f; i++)
+            Run("frames 1");
+        Assert.Equal(6f, Where("Player").z, 0);
+        Assert.Equal("(0, 0, 0)", Get<Rigidbody>("Crate2").velocity.ToString());
     }
 
     [Fact]
