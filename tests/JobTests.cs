@@ -10,11 +10,14 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class JobTests : IDisposable
 {
     readonly StringWriter log = new StringWriter();
 
     public JobTests() => Console.SetOut(log);
+
+    /// <summary>Every job runs clean: no script threw.</summary>
+    public void Dispose() => Assert.Equal(0, Host.Exceptions);
 
     static void Run(params string[] commands) => Array.ForEach(commands, Program.Command);
     static GameObject Get(string name) => Host.objects.FirstOrDefault(g => g.name == name);
@@ -127,7 +130,6 @@ public class JobTests
         Walk("Vertical", -6);
         Walk("Vertical", 6);
         Assert.Equal(1, Logged("Sound checkpoint plays on CheckPoint"));
-        Assert.Equal(0, Host.Exceptions);
     }
 
     [Fact]
@@ -135,7 +137,6 @@ public class JobTests
     {
         Game(6, 6);
         Press("Mouse0");
-        Assert.Equal(0, Host.Exceptions);
         Assert.Equal(2, Logged("Sound checkpoint plays on CheckPoint"));
         Assert.Equal(new[] { "CheckPoint" }, GameObject.FindGameObjectsWithTag("CheckPoint").Where(g => g.GetComponent<CheckPoint>().currentlyActive).Select(g => g.name));
         Walk("Vertical", -6);
@@ -216,7 +217,6 @@ public class JobTests
         Run("frames 60");
         Assert.Equal(18.5f, Where("Player").z, 2);
         Assert.False(Get("Rope").activeSelf || Get<AudioSource>("GrapplingHookWithoutMesh").isPlaying);
-        Assert.Equal(0, Host.Exceptions);
     }
 
     [Fact]
@@ -313,7 +313,6 @@ public class JobTests
         Run("frames 182");
         Assert.Null(Get("GoldenTarget"));
         Assert.Equal(("", false), (text.text, text.gameObject.activeSelf));
-        Assert.Equal(0, Host.Exceptions);
     }
 
     [Fact]
