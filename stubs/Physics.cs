@@ -24,7 +24,7 @@ namespace UnityEngine
             }
         }
 
-        internal bool live => enabled && !destroyed && Host.objects.Contains(gameObject) && gameObject.activeInHierarchy;
+        internal bool live => enabled && !destroyed && gameObject.activeInHierarchy;
     }
 
     public class BoxCollider : Collider
