@@ -115,6 +115,8 @@ namespace UnityEngine
 
         static List<Collider> Colliders() => Host.Live().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
 
+        static IEnumerable<Collider> Solids(Transform outside) => Colliders().Where(c => !c.isTrigger && !c.transform.IsUnder(outside));
+
         static bool Apart(Collider a, Collider b, int axis, float margin) =>
             Math.Abs(a.transform.position[axis] - b.transform.position[axis]) >= a.half[axis] + b.half[axis] + margin;
 
@@ -129,7 +131,7 @@ namespace UnityEngine
             Vector3 h = self.half, from = p;
             float target = p[axis] + d;
             var stops = new List<(Collider, float)>();
-            foreach (var c in Colliders().Where(c => !c.isTrigger && !c.transform.IsUnder(self.transform)))
+            foreach (var c in Solids(self.transform))
             {
                 Vector3 q = c.transform.position, k = c.half;
                 bool across = Enumerable.Range(0, 3).All(j => j == axis || Math.Abs(from[j] - q[j]) < h[j] + k[j] - Eps);
@@ -162,7 +164,7 @@ namespace UnityEngine
                     if (Sweep(box, ref p, axis, body.velocity[axis] * dt, new List<Collider>()))
                         body.velocity[axis] = 0;
                 body.transform.position = p;
-                var touching = Colliders().Where(c => !c.isTrigger && !c.transform.IsUnder(body.transform) && Overlap(box, c, Eps)).ToList();
+                var touching = Solids(body.transform).Where(c => Overlap(box, c, Eps)).ToList();
                 contacts.RemoveWhere(c => c.Item1 == body && !touching.Contains(c.Item2));
                 foreach (var c in touching.Where(c => contacts.Add((body, c))))
                 {
