@@ -21,14 +21,14 @@ public class ActivateManyTimes : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each call uses up one activation; at zero or below it spawns objectPop here and starts
+	/// Each call uses up one activation; the call that reaches zero spawns objectPop here and starts
 	/// shrinking away.
 	/// </summary>
 	void Triggered()
 	{
 		this.TimesToActivate--;
 
-		if( this.TimesToActivate <= 0 )
+		if( this.TimesToActivate == 0 )
 		{
 			if( this.objectPop )
 			{
@@ -36,8 +36,6 @@ public class ActivateManyTimes : MonoBehaviour {
 				theObject.transform.position = this.gameObject.transform.position;
 			}
 
-			// Started on every call at or below zero, so extra triggers start extra shrink
-			// coroutines.
 			this.StartCoroutine("GrowDown");
 		}
 	}

@@ -15,6 +15,7 @@ public class Grappin : MonoBehaviour {
     private Vector3 ImpactPoint;
     private GameObject ObjectHooked;
     private bool grappinisActive;
+    private bool released;
 
     
     void Awake()
@@ -23,6 +24,12 @@ public class Grappin : MonoBehaviour {
         particle = transform.GetChild(0).gameObject;
         grappinisActive = false;
         ObjectHooked = null;
+    }
+
+    void Update()
+    {
+        // A release is kept until the next physics step, since a frame may run none; not while paused.
+        released |= Input.GetMouseButtonUp(0) && Time.timeScale > 0;
     }
 
     void FixedUpdate()
@@ -34,7 +41,9 @@ public class Grappin : MonoBehaviour {
         }
 
         // A new hook can only be fired when nothing is hooked yet.
-        if (Input.GetMouseButtonUp(0) && ObjectHooked == null)
+        bool fire = released;
+        released = false;
+        if (fire && ObjectHooked == null)
         {
             grappinisActive = true;
             GameObject CharacterPlayer = GameObject.FindGameObjectWithTag("Player");

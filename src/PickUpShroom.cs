@@ -19,7 +19,7 @@ public class PickUpShroom : MonoBehaviour {
 	{
 		if (c.gameObject.tag == "Player")
 		{
-			GetComponent<AudioSource>().Play();
+			AudioSource.PlayClipAtPoint(GetComponent<AudioSource>().clip, transform.position);
 			// Sends before destroying, as the destroyed object can no longer send anything.
 			gameManager.SendMessage ("PickShroom", points);
 			Destroy (gameObject);

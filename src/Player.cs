@@ -19,8 +19,7 @@ public class Player : MonoBehaviour {
         GameObject theCube  = Instantiate(item) as GameObject;
         theCube.transform.parent = this.gameObject.transform;
         theCube.transform.position = this.gameObject.transform.position;
-        // An all-zero quaternion is not a proper rotation.
-        theCube.transform.rotation = new Quaternion(0, 0, 0, 0);
+        theCube.transform.rotation = Quaternion.identity;
     }
 
     void OnCollisionEnter(Collision c)

@@ -361,6 +361,8 @@ namespace UnityEngine
             {
                 o.destroyed = true;
                 o.components.ForEach(c => c.destroyed = true);
+                foreach (var audio in o.components.OfType<AudioSource>().Where(a => a.isPlaying))
+                    Debug.Log("Sound " + audio.clip?.name + " is cut off on " + o.name);
                 objects.Remove(o);
             }
         }

@@ -113,6 +113,8 @@ namespace UnityEngine
         public void Stop() => isPlaying = false;
 
         public void PlayOneShot(AudioClip clip, float volumeScale) => Debug.Log("Sound " + clip?.name + " plays on " + name);
+
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => Debug.Log("Sound " + clip?.name + " plays at " + position);
     }
 }
 

@@ -210,6 +210,7 @@ public class JobTests : IDisposable
     {
         Game(30, 6);
         Press("Mouse0");
+        Run("frames 1");
         Assert.Equal(1, Logged("Sound grapple plays on GrapplingHookWithoutMesh"));
         Assert.True(Get("Rope").activeSelf);
         Run("frames 10");
@@ -313,6 +314,10 @@ public class JobTests : IDisposable
         Run("frames 182");
         Assert.Null(Get("GoldenTarget"));
         Assert.Equal(("", false), (text.text, text.gameObject.activeSelf));
+        Game(60);
+        Get<ActivateManyTimes>("GoldenTarget").TimesToActivate = 2;
+        Walk("Vertical", 14);
+        Assert.Single(Host.objects, g => g.name == "GoldenPop");
     }
 
     [Fact]
@@ -331,7 +336,8 @@ public class JobTests : IDisposable
     public void ShroomPointsReachTheGameManager()
     {
         Game(72, 6);
-        Assert.Equal(1, Logged("Sound shroom plays on Shroom"));
+        Assert.Equal(1, Logged("Sound shroom plays at (72, 0, 6)"));
+        Assert.Equal(0, Logged("Sound shroom is cut off on Shroom"));
         Assert.Equal(1, Logged("5"));
         Assert.Null(Get("Shroom"));
     }
