@@ -20,7 +20,6 @@ public class AirBlower : MonoBehaviour {
         {
             GameObject CharacterPlayer = GameObject.FindGameObjectWithTag("Player");
             Camera myCamera = CharacterPlayer.GetComponentInChildren<Camera>();
-            Vector3 mousepos = Input.mousePosition;
             Ray ray = myCamera.ScreenPointToRay(Input.mousePosition);
             particle.transform.LookAt(transform.parent);
             particle.SetActive(true);
@@ -41,9 +40,8 @@ public class AirBlower : MonoBehaviour {
     void RepulseAction(GameObject attractObject, Vector3 direction)
     {
         // check if it is a rigidbody that is not kinematic
-        Rigidbody tmprigid = attractObject.GetComponent<Rigidbody>();
-        Rigidbody rbody = tmprigid;
-        if (tmprigid != null && !rbody.isKinematic)
+        Rigidbody rbody = attractObject.GetComponent<Rigidbody>();
+        if (rbody != null && !rbody.isKinematic)
         {
             // Turns the target to face the blower's parent so that its backward direction points
             // away from the player.
@@ -51,8 +49,7 @@ public class AirBlower : MonoBehaviour {
             Quaternion rotation = Quaternion.LookRotation(target);
             attractObject.transform.rotation = rotation;
 
-            float tmpMass = Force / rbody.mass;
-            // The impulse is Force itself, so lighter bodies move faster; tmpMass is not used.
+            // The impulse is Force itself, so lighter bodies move faster.
             rbody.AddForce(-attractObject.transform.forward * Force, ForceMode.Impulse);
         }
     }

@@ -48,8 +48,7 @@ public class GameManager : MonoBehaviour {
 		
 		
         // Get all checkpoints in the scene
-        GameObject[] tmp = GameObject.FindGameObjectsWithTag("CheckPoint");
-		foreach(GameObject g in tmp)
+		foreach(GameObject g in GameObject.FindGameObjectsWithTag("CheckPoint"))
         {
             this.listCheckpoint.Add(g.GetComponent<CheckPoint>());
         }

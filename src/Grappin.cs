@@ -48,7 +48,6 @@ public class Grappin : MonoBehaviour {
             grappinisActive = true;
             GameObject CharacterPlayer = GameObject.FindGameObjectWithTag("Player");
             Camera myCamera = CharacterPlayer.GetComponentInChildren<Camera>();
-            Vector3 mousepos = Input.mousePosition;
             Ray ray = myCamera.ScreenPointToRay(Input.mousePosition);
             particle.transform.LookAt(transform.parent);
             RaycastHit hit;

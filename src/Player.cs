@@ -16,7 +16,7 @@ public class Player : MonoBehaviour {
 
     void AddItem(GameObject item)
     {
-        GameObject theCube  = Instantiate(item) as GameObject;
+        GameObject theCube  = Instantiate(item);
         theCube.transform.parent = this.gameObject.transform;
         theCube.transform.position = this.gameObject.transform.position;
         theCube.transform.rotation = Quaternion.identity;

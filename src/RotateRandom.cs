@@ -12,10 +12,9 @@ public class RotateRandom : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float time = Time.deltaTime;
 		// Each axis picks a fresh random rate every frame, from zero to its maximum, giving
 		// jittery spin; a negative maximum spins the other way.
 		rotateDegrees = new Vector3 (Random.Range(0.0f, rotateDegreesPerSecond.x), Random.Range(0.0f, rotateDegreesPerSecond.y), Random.Range(0.0f, rotateDegreesPerSecond.z));
-		transform.Rotate(rotateDegrees * time);
+		transform.Rotate(rotateDegrees * Time.deltaTime);
 	}
 }
