@@ -37,20 +37,20 @@ public class AirBlower : MonoBehaviour {
 	}
 
 
-    void RepulseAction(GameObject attractObject, Vector3 direction)
+    void RepulseAction(GameObject repulseObject, Vector3 direction)
     {
         // check if it is a rigidbody that is not kinematic
-        Rigidbody rbody = attractObject.GetComponent<Rigidbody>();
+        Rigidbody rbody = repulseObject.GetComponent<Rigidbody>();
         if (rbody != null && !rbody.isKinematic)
         {
             // Turns the target to face the blower's parent so that its backward direction points
             // away from the player.
-            Vector3 target = transform.parent.position - attractObject.transform.position;
+            Vector3 target = transform.parent.position - repulseObject.transform.position;
             Quaternion rotation = Quaternion.LookRotation(target);
-            attractObject.transform.rotation = rotation;
+            repulseObject.transform.rotation = rotation;
 
             // The impulse is Force itself, so lighter bodies move faster.
-            rbody.AddForce(-attractObject.transform.forward * Force, ForceMode.Impulse);
+            rbody.AddForce(-repulseObject.transform.forward * Force, ForceMode.Impulse);
         }
     }
 }

@@ -6,8 +6,8 @@ using UnityEngine;
 public class CheckPointCreator : MonoBehaviour {
 
     public bool triggerWithPlayer;
-    Collider cp;
-    private CheckPoint CP;
+    Collider checkPointCollider;
+    private CheckPoint checkPoint;
 
     // Use this for initialization
     void Start () {
@@ -34,8 +34,8 @@ public class CheckPointCreator : MonoBehaviour {
             }
         }
 
-        // CP is the checkpoint that the player is in, set by CheckPointEnter.
-        CP.ActiveCheckPoint();
+        // checkPoint is the checkpoint that the player is in, set by CheckPointEnter.
+        checkPoint.ActiveCheckPoint();
     }
 
     void OnTriggerEnter(Collider c)
@@ -43,7 +43,7 @@ public class CheckPointCreator : MonoBehaviour {
         if (c.gameObject.tag == "CheckPoint")
         {
             CheckPointEnter(c.GetComponent<CheckPoint>());
-            cp = c;
+            checkPointCollider = c;
         }
     }
 
@@ -52,7 +52,7 @@ public class CheckPointCreator : MonoBehaviour {
         if (c.gameObject.tag == "CheckPoint")
         {
             CheckPointExit(c.GetComponent<CheckPoint>());
-            cp = null;
+            checkPointCollider = null;
         }
     }
 
@@ -62,12 +62,12 @@ public class CheckPointCreator : MonoBehaviour {
     void CheckPointEnter(CheckPoint c)
     {
         triggerWithPlayer = true;
-        CP = c;
+        checkPoint = c;
     }
 
     void CheckPointExit(CheckPoint c)
     {
         triggerWithPlayer = false;
-        CP = null;
+        checkPoint = null;
     }
 }

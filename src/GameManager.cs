@@ -160,7 +160,7 @@ public class GameManager : MonoBehaviour {
     /// Called through SendMessage from CheckPoint; turning all checkpoints off first leaves only
     /// the new one active.
     /// </summary>
-    void changeCheckPoint(CheckPoint _new)
+    void changeCheckPoint(CheckPoint newCheckPoint)
     {
         // deactive All
         foreach(CheckPoint c in this.listCheckpoint)
@@ -168,7 +168,7 @@ public class GameManager : MonoBehaviour {
             c.DeactiveCheckPoint();
         }
 
-        _new.ActiveCheckPoint();
+        newCheckPoint.ActiveCheckPoint();
     }
 
     /// <summary>

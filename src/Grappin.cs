@@ -9,12 +9,12 @@ public class Grappin : MonoBehaviour {
 	public float grappinSpeedCharacter;
 	public float Range;
 	private Vector3 NewPosition;
-	private GameObject Objectwithcollid;
+	private GameObject ObjectCollided;
 	private Transform trans;
 	private GameObject particle;
     private Vector3 ImpactPoint;
     private GameObject ObjectHooked;
-    private bool grappinisActive;
+    private bool grappinIsActive;
     private bool released;
 
     
@@ -22,7 +22,7 @@ public class Grappin : MonoBehaviour {
     {
         trans = transform;
         particle = transform.GetChild(0).gameObject;
-        grappinisActive = false;
+        grappinIsActive = false;
         ObjectHooked = null;
     }
 
@@ -45,7 +45,7 @@ public class Grappin : MonoBehaviour {
         released = false;
         if (fire && ObjectHooked == null)
         {
-            grappinisActive = true;
+            grappinIsActive = true;
             GameObject CharacterPlayer = GameObject.FindGameObjectWithTag("Player");
             Camera myCamera = CharacterPlayer.GetComponentInChildren<Camera>();
             Ray ray = myCamera.ScreenPointToRay(Input.mousePosition);
@@ -59,7 +59,7 @@ public class Grappin : MonoBehaviour {
         else
         {
             // While hooked, the pull is applied again each physics step using the stored target.
-            if (ObjectHooked != null && grappinisActive)
+            if (ObjectHooked != null && grappinIsActive)
             {
                 Attract(ObjectHooked, ImpactPoint);
             }
@@ -72,7 +72,7 @@ public class Grappin : MonoBehaviour {
 
     public void StopHooked()
     {
-        grappinisActive = false;
+        grappinIsActive = false;
         // Clearing ObjectHooked lets the next button release fire again.
         ImpactPoint = Vector3.zero;
         ObjectHooked = null;
@@ -81,7 +81,7 @@ public class Grappin : MonoBehaviour {
 
 	void OnCollisionEnter(Collision col)
 	{
-		 Objectwithcollid = col.gameObject;
+		 ObjectCollided = col.gameObject;
 		Debug.Log(col.gameObject.name);
 	}
 

@@ -8,8 +8,8 @@ public class GrowUp : MonoBehaviour
 	public Vector3 LittleScale = new Vector3(0, 0, 0);
 
 	Vector3 scale;
-	private BoxCollider[] colliders;
-	private CapsuleCollider[] colliders2;
+	private BoxCollider[] boxColliders;
+	private CapsuleCollider[] capsuleColliders;
 
 
 	// Use this for initialization
@@ -30,14 +30,14 @@ public class GrowUp : MonoBehaviour
 		}
 		// Colliders stay off while small so nothing collides with a half-grown piece until growth
 		// ends.
-		colliders = this.gameObject.GetComponentsInChildren<BoxCollider>();
-		foreach (Collider c in colliders)
+		boxColliders = this.gameObject.GetComponentsInChildren<BoxCollider>();
+		foreach (Collider c in boxColliders)
 		{
 			c.enabled = false;
 		}
 
-		colliders2 = this.gameObject.GetComponentsInChildren<CapsuleCollider>();
-		foreach (Collider c in colliders2)
+		capsuleColliders = this.gameObject.GetComponentsInChildren<CapsuleCollider>();
+		foreach (Collider c in capsuleColliders)
 		{
 			c.enabled = false;
 		}
@@ -71,12 +71,12 @@ public class GrowUp : MonoBehaviour
 
 			yield return new WaitForEndOfFrame ();
 		}
-		foreach (Collider c in colliders)
+		foreach (Collider c in boxColliders)
 		{
 			c.enabled = true;
 		}
 
-		foreach (Collider c in colliders2)
+		foreach (Collider c in capsuleColliders)
 		{
 			c.enabled = true;
 		}

@@ -4,14 +4,14 @@ using UnityEngine.UI;
 public class HomeManager : MonoBehaviour {
  
 	public GameObject background;
-	private Material setOffset;
+	private Material backgroundMaterial;
 	public float speed = 1.0f;
 
 	// Use this for initialization
 	void Start () {
 		// Reading material makes a per-renderer copy, so scrolling leaves the shared asset
 		// untouched.
-		setOffset = background.GetComponent<MeshRenderer> ().material;
+		backgroundMaterial = background.GetComponent<MeshRenderer> ().material;
 		Cursor.visible = true;
 	
 	}
@@ -19,7 +19,7 @@ public class HomeManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Scrolls the texture sideways at speed units per second; needs a repeating texture wrap.
-		setOffset.mainTextureOffset += new Vector2 (speed * Time.deltaTime, 0);
+		backgroundMaterial.mainTextureOffset += new Vector2 (speed * Time.deltaTime, 0);
 	 
 	}
 	public void ClickOnPlayButton()

@@ -16,10 +16,10 @@ public class Player : MonoBehaviour {
 
     void AddItem(GameObject item)
     {
-        GameObject theCube  = Instantiate(item);
-        theCube.transform.parent = this.gameObject.transform;
-        theCube.transform.position = this.gameObject.transform.position;
-        theCube.transform.rotation = Quaternion.identity;
+        GameObject theItem  = Instantiate(item);
+        theItem.transform.parent = this.gameObject.transform;
+        theItem.transform.position = this.gameObject.transform.position;
+        theItem.transform.rotation = Quaternion.identity;
     }
 
     void OnCollisionEnter(Collision c)

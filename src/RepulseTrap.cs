@@ -32,7 +32,7 @@ public class RepulseTrap : MonoBehaviour {
 	}
 	 
 
-    void RepulseAction(GameObject attractObject, Vector3 direction)
+    void RepulseAction(GameObject repulseObject, Vector3 direction)
     {
         
     }

@@ -55,7 +55,7 @@ public class TrapVortex : MonoBehaviour {
         // Waits for the full fade-in before moving, so the move happens while the screen is black.
         yield return this.StartCoroutine("LoadBlackScreen");
 
-        GameObject checkpoint = getSpawnPos();
+        GameObject checkpoint = getSpawnCheckPoint();
 
         if (checkpoint != null)
         {
@@ -95,7 +95,7 @@ public class TrapVortex : MonoBehaviour {
     /// <summary>
     /// Returns the first active checkpoint and plays its sound, or null if none is active.
     /// </summary>
-    static GameObject getSpawnPos()
+    static GameObject getSpawnCheckPoint()
     {
         foreach (GameObject checkpoint in GameObject.FindGameObjectsWithTag("CheckPoint"))
         {
