@@ -5,12 +5,11 @@ using UnityEngine.SceneManagement;
 /*
  * GameManager utilisé pour la gestion des checkpoints et pour les pop d'ecran 
 */
+/// <summary>
+/// Handles the pause and end screens and keeps only one checkpoint active at a time.
+/// </summary>
 public class GameManager : MonoBehaviour {
 
-
-    /// <summary>
-    /// Handles the pause and end screens and keeps only one checkpoint active at a time.
-    /// </summary>
     public Material mat;
 
     public CanvasGroup PauseMenu;
@@ -63,7 +62,7 @@ public class GameManager : MonoBehaviour {
         Application.targetFrameRate = 60;
     }
 
-	// Update is called once per frmae 
+	// Update is called once per frame
 	void Update () 
     {
         if(Input.GetButtonDown("Pause"))
